@@ -37,13 +37,12 @@ public class JobTests
         Engine.Run(seconds);
     }
 
-    static GameObject Ground(float x, float y, float width, float height)
+    static void Ground(float x, float y, float width, float height)
     {
         var box = new GameObject("Test ground") { tag = "Ground" };
         box.transform.position = new Vector3(x, y, 0);
         box.transform.localScale = new Vector3(width, height, 4);
         box.AddComponent<BoxCollider>();
-        return box;
     }
 
     int Logged(string line) => log.ToString().Split('\n').Count(l => l.StartsWith(line));
