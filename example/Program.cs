@@ -26,8 +26,7 @@ public static class Program
             }
             else if (words.Length == 2 && words[0] == "press" && Enum.TryParse(words[1], out KeyCode key))
             {
-                Input.Press(key);
-                Engine.Frame();
+                Press(key);
             }
             else if (words.Length == 2 && words[0] == "wait" && Number(words[1], out float seconds))
             {
@@ -48,6 +47,13 @@ public static class Program
     {
         SceneManager.Register("Course", Build);
         SceneManager.LoadScene("Course");
+        Engine.Frame();
+    }
+
+    /// <summary>A key down for one frame.</summary>
+    public static void Press(KeyCode key)
+    {
+        Input.Press(key);
         Engine.Frame();
     }
 

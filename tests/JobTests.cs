@@ -24,12 +24,6 @@ public class JobTests
 
     static Transform Player => GameObject.Find("Player").transform;
 
-    static void Press(KeyCode key)
-    {
-        Input.Press(key);
-        Engine.Frame();
-    }
-
     static void Walk(float fromZ, float seconds)
     {
         Player.position = new Vector3(0, 0.75f, fromZ);
@@ -75,7 +69,7 @@ public class JobTests
         Assert.Equal(new Vector3(0, 0, 5), body.velocity);
 
         Program.Move(0, 0);
-        Press(KeyCode.Space);
+        Program.Press(KeyCode.Space);
         Program.Move(1, 0);
         Engine.Run(0.2f);
         Assert.InRange(body.velocity.x, 0.4f, 0.6f);
@@ -84,12 +78,12 @@ public class JobTests
     [Fact]
     public void SpaceJumpsAboutOneAndAHalfUpAndTheGroundLandsThePlayerAgain()
     {
-        Press(KeyCode.Space);
+        Program.Press(KeyCode.Space);
         float top = 0;
         for (int i = 0; i < 90; i++, Engine.Frame()) top = Math.Max(top, Player.position.y);
         Assert.InRange(top, 2.1f, 2.4f);
         Assert.Equal("(0.00, 0.75, 0.00)", Player.position.ToString());
-        Press(KeyCode.Space);
+        Program.Press(KeyCode.Space);
         Engine.Run(0.1f);
         Assert.Equal(2, Logged("Sound jump at (0.00, 0.75, 0.00)"));
         Assert.True(Player.position.y > 1);
@@ -102,13 +96,13 @@ public class JobTests
         Player.position = new Vector3(0, 8, 0);
         Program.Move(-1, 0);
         Engine.Run(0.1f);
-        for (int i = 0; i < 20; i++) Press(KeyCode.Space);
+        for (int i = 0; i < 20; i++) Program.Press(KeyCode.Space);
 
         Ground(10, 9.5f, 4, 1);
         Player.position = new Vector3(10, 8, 0);
         GameObject.Find("Player").GetComponent<Rigidbody>().velocity = new Vector3(0, 5, 0);
         Program.Move(0, 0);
-        for (int i = 0; i < 20; i++) Press(KeyCode.Space);
+        for (int i = 0; i < 20; i++) Program.Press(KeyCode.Space);
         Assert.Equal(0, Logged("Sound jump"));
     }
 
@@ -277,7 +271,7 @@ public class JobTests
         Engine.Run(0.5f);
         Assert.Equal(at, Player.position.ToString());
 
-        Press(KeyCode.P);
+        Program.Press(KeyCode.P);
         Engine.Frame();
         Assert.Equal(new[] { "Deaths: 0", "Level: 1", "0.02", "" }, new[] { "Deaths", "Level", "Stopwatch", "Game Over" }.Select(Program.Hud));
         Assert.NotNull(GameObject.Find("Finish 1"));
@@ -289,11 +283,11 @@ public class JobTests
     [Fact]
     public void EachEventPlaysItsClipAtItsPositionAndAnUnassignedClipIsSkipped()
     {
-        Press(KeyCode.Space);
+        Program.Press(KeyCode.Space);
         Assert.Equal(1, Logged("Sound jump at (0.00, 0.75, 0.00)"));
         Engine.Run(1.5f);
         GameObject.Find("Audio").GetComponent<audioManager>().jump_audio_clip = null;
-        Press(KeyCode.Space);
+        Program.Press(KeyCode.Space);
         Assert.Equal(1, Logged("Sound jump"));
     }
 
