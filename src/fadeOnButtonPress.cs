@@ -45,11 +45,6 @@ public class fadeOnButtonPress : MonoBehaviour
     {
       gameObject.AddComponent<resetPlayer>();
     }
-
-    if (gameObject.GetComponent<resetPlayer>() == null)
-    {
-      gameObject.AddComponent<resetPlayer>();
-    }
     Renderer rend = gameObject.GetComponent<Renderer>();
     // Re-shows a platform that an earlier cycle may have hidden.
     rend.GetComponent<MeshRenderer>().enabled = true;
