@@ -19,8 +19,7 @@ public class disappearingPlatform : MonoBehaviour
   public IEnumerator Disappear(float duration_sec)
   {
     Transform target = transform;
-    Color initial_pos = start;
-    Color dest_pos = new Color(0,0,0,0);
+    Color dest_color = Color.clear;
     float initial_time = Time.time;
     // Progress runs from 0 to 1 over duration_sec; at 1.5s of a 3s fade the color is halfway.
     float progress = (Time.time - initial_time) / duration_sec;
@@ -28,10 +27,10 @@ public class disappearingPlatform : MonoBehaviour
     while (progress < 1.0f)
     {
       progress = (Time.time - initial_time) / duration_sec;
-      Color curr_pos = Color.Lerp(initial_pos, dest_pos, progress);
+      Color curr_color = Color.Lerp(start, dest_color, progress);
       if (target != null)
       {
-        rend.material.color = curr_pos;
+        rend.material.color = curr_color;
       }
       yield return null;
     }
@@ -39,7 +38,7 @@ public class disappearingPlatform : MonoBehaviour
     // Snaps to the final color because the last lerp step can stop just short of progress 1.
     if (target != null)
     {
-       rend.material.color = dest_pos;
+       rend.material.color = dest_color;
     }
 
     yield return null;

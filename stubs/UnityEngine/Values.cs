@@ -20,6 +20,7 @@ namespace UnityEngine
 
     public record struct Color(float r, float g, float b, float a)
     {
+        public static Color clear => new Color(0, 0, 0, 0);
         public static Color red => new Color(1, 0, 0, 1);
         public static Color yellow => new Color(1, 1, 0, 1);
 
