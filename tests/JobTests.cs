@@ -1,4 +1,4 @@
-// One test for each job of ../shared/jobs.md, played through the example's scene as a user would,
+// One test for each job of the game, played through the example's scene as a user would,
 // then the rules those jobs rest on, beside their job.
 using System;
 using System.Collections.Generic;
